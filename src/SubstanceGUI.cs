@@ -35,7 +35,7 @@ public class SubstanceGUI : MonoBehaviour {
 			GUI.Window (0, _mainGuiRect, VehiclePropertiesGUI, "Spacecraft Paint");
 		}
 		else {
-			Debug.LogWarning("Cant find a substance on this Transform: " + SpacecraftSubstance.name);
+			Debug.LogWarning("Cant find a substance on this Transform: " + previewMaterial.name);
 		}
 		
 		// Model change buttons
@@ -158,10 +158,9 @@ public class SubstanceGUI : MonoBehaviour {
 		for(int i=0; i<6; i++) {
 			spacecrafts[i].gameObject.SetActiveRecursively(false);
 		}
-		// Written to the outgoing material, before the reference is switched on the next line.
-		SpacecraftSubstance.SetProceduralFloat ("Select_Model", _curModel);
 		// Child name is built from the number, so model 4 looks for "Spacecraft04".
 		SpacecraftSubstance = spacecrafts[_curModel-1].Find("Spacecraft0"+_curModel).GetComponent<Renderer>().sharedMaterial as ProceduralMaterial; 
+		SpacecraftSubstance.SetProceduralFloat ("Select_Model", _curModel);
 		// Refreshed because the new material may expose different properties.
 		curProperties = SpacecraftSubstance.GetProceduralPropertyDescriptions();
 		

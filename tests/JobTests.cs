@@ -34,6 +34,19 @@ public class JobTests {
 	}
 
 	[Fact]
+	public void ModelButtonShowsThatCraftAloneAndEditsItsMaterial() {
+		MonoBehaviour.Frame(0);
+		scene.Press("230,740");
+		scene.Press("290,740");
+		Assert.Equal(new[] { false, false, false, true, false, false }, scene.crafts.Select(c => c.gameObject.activeSelf));
+		Assert.Same(Craft(4), Edited);
+		Assert.Equal(4, Craft(4).GetProceduralFloat("Select_Model"));
+		Assert.Equal(3, Craft(3).GetProceduralFloat("Select_Model"));
+		scene.Press("774,421");
+		Assert.Equal(2, Craft(4).GetProceduralEnum("Finish"));
+	}
+
+	[Fact]
 	public void EachFrameTurnsTheCraftsAndColoursTheIcons() {
 		MonoBehaviour.Frame(0);
 		MonoBehaviour.Frame(1);
@@ -41,6 +54,14 @@ public class JobTests {
 		var colours = scene.icons.Select(i => i.color).ToArray();
 		Assert.Equal(Edited.GetProceduralColor("Parts_Color"), colours[2]);
 		Assert.All(colours.Where((c, i) => i != 2), c => Assert.Equal(Edited.GetProceduralColor("Glass_Color"), c));
+	}
+
+	[Fact]
+	public void PreviewWithoutSubstanceWarnsAndTheFrameGoesOn() {
+		scene.preview.GetComponent<Renderer>().sharedMaterial = new Material();
+		MonoBehaviour.Frame(0);
+		Assert.Contains("Cant find a substance on this Transform: Preview", log.ToString());
+		Assert.NotEqual(0, scene.light.intensity);
 	}
 
 	[Fact]

@@ -6,9 +6,9 @@ public class Sun : MonoBehaviour {
 	
 	void Update() {
 	 
-		// One cycle takes 20 seconds: intensity is 0.3 at t=0 and -0.7 at t=10.
+		// One cycle takes 20 seconds: intensity is 1 at t=0 and 0 at t=10.
 		float phi = Time.time / duration * 2 * Mathf.PI;
-		float amplitude = Mathf.Cos(phi) * 0.5F - 0.2F;
+		float amplitude = Mathf.Cos(phi) * 0.5F + 0.5F;
 
 		GetComponent<Light>().intensity = amplitude;
 	}

@@ -65,6 +65,16 @@ public class JobTests {
 	}
 
 	[Fact]
+	public void SunFollowsTheCosineFromFullLightToNone() {
+		MonoBehaviour.Frame(0);
+		Assert.Equal(1, scene.light.intensity, 5);
+		MonoBehaviour.Frame(5);
+		Assert.Equal(0.5f, scene.light.intensity, 5);
+		MonoBehaviour.Frame(5);
+		Assert.Equal(0, scene.light.intensity, 5);
+	}
+
+	[Fact]
 	public void WakeInitialisesOnceAndDropsUnlockedLocksOnALaterLoad() {
 		MonoBehaviour.Frame(0);
 		Assert.True(FB.IsInitialized);

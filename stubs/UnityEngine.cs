@@ -183,10 +183,11 @@ namespace UnityEngine {
 		public static bool Button(Rect position, string text) => Pressed(position);
 		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text) {
 			var e = Event.current ?? new Event();
-			e.mousePosition = new Vector2(e.mousePosition.x - clientRect.x, e.mousePosition.y - clientRect.y);
+			var screenMouse = e.mousePosition;
+			e.mousePosition = new Vector2(screenMouse.x - clientRect.x, screenMouse.y - clientRect.y);
 			(nextY, width) = (line, clientRect.width);
 			func(id);
-			e.mousePosition = new Vector2(e.mousePosition.x + clientRect.x, e.mousePosition.y + clientRect.y);
+			e.mousePosition = screenMouse;
 			return clientRect;
 		}
 	}

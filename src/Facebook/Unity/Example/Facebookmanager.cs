@@ -129,6 +129,7 @@ namespace Facebook.Unity.Example
 			screenTexture.Apply();
 
 			byte[] dataToSave = screenTexture.EncodeToPNG();
+			Destroy(screenTexture);
 			string destination = Path.Combine(Application.persistentDataPath, "image");
 			// Same file name every time, so each share overwrites the previous image.
 			File.WriteAllBytes(destination, dataToSave);

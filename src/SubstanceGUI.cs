@@ -44,37 +44,37 @@ public class SubstanceGUI : MonoBehaviour {
 			DeactivateSpacecrafts();
 			// DeactivateSpacecrafts must run first, because it replaces SpacecraftSubstance with
 			// the newly chosen model's material that is assigned here.
-			previewMaterial.GetComponent<Renderer>().material = SpacecraftSubstance as Material;
+			previewMaterial.GetComponent<Renderer>().material = SpacecraftSubstance;
 		}
 
 		if(GUI.Button(new Rect(160, Screen.height-67, 56, 62), "2")) {
 			_curModel=2;
 			DeactivateSpacecrafts();
-			previewMaterial.GetComponent<Renderer>().material = SpacecraftSubstance as Material;
+			previewMaterial.GetComponent<Renderer>().material = SpacecraftSubstance;
 		}
 
 		if(GUI.Button(new Rect(220, Screen.height-67, 56, 62), "3")) {
 			_curModel=3;
 			DeactivateSpacecrafts();
-			previewMaterial.GetComponent<Renderer>().material = SpacecraftSubstance as Material;
+			previewMaterial.GetComponent<Renderer>().material = SpacecraftSubstance;
 		}
 		
 		if(GUI.Button(new Rect(280, Screen.height-67, 56, 62), "4")) {
 			_curModel=4;
 			DeactivateSpacecrafts();
-			previewMaterial.GetComponent<Renderer>().material = SpacecraftSubstance as Material;
+			previewMaterial.GetComponent<Renderer>().material = SpacecraftSubstance;
 		}
 		
 		if(GUI.Button(new Rect(340, Screen.height-67, 56, 62), "5")) {
 			_curModel=5;
 			DeactivateSpacecrafts();
-			previewMaterial.GetComponent<Renderer>().material = SpacecraftSubstance as Material;
+			previewMaterial.GetComponent<Renderer>().material = SpacecraftSubstance;
 		}
 		
 		if(GUI.Button(new Rect(400, Screen.height-67, 56, 62), "6")) {
 			_curModel=6;
 			DeactivateSpacecrafts();
-			previewMaterial.GetComponent<Renderer>().material = SpacecraftSubstance as Material;
+			previewMaterial.GetComponent<Renderer>().material = SpacecraftSubstance;
 		}
 	}
 	

@@ -122,9 +122,7 @@ public class SubstanceGUI : MonoBehaviour {
 					int xOut = System.Convert.ToInt32 (subx);
 					int yOut = System.Convert.ToInt32 (suby);
 					
-					Color newColor = colorPicker.GetPixel(xOut, -yOut);
-					
-					v = newColor;
+					v = colorPicker.GetPixel(xOut, -yOut);
 							
 				}
 					

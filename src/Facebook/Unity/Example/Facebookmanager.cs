@@ -54,7 +54,6 @@ namespace Facebook.Unity.Example
 		{
 
 			if (FB.IsLoggedIn){
-				Facebook.Unity.AccessToken token = Facebook.Unity.AccessToken.CurrentAccessToken;
 				// Invoked by name after one second, so renaming pop silently stops the screenshot
 				// post.
 				Invoke ("pop", 1);
